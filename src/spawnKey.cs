@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no fields or behaviour.
+/// </summary>
+public class spawnKey : MonoBehaviour
+{
+}
