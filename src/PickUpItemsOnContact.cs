@@ -22,6 +22,23 @@ public class PickUpItemsOnContact : MonoBehaviour {
             if (other.gameObject.CompareTag("bomb")) {
                 // A bomb pickup adds four bombs at once.
                 inventory.AddBombs(4);
+                player.GetComponent<WeaponManager>().PickUpBomb();
+                Destroy(other.gameObject);
+            }
+            if (other.gameObject.CompareTag("bow_item")) {
+                player.GetComponent<WeaponManager>().PickUpBow();
+                Destroy(other.gameObject);
+            }
+            if (other.gameObject.CompareTag("boomerang_item")) {
+                player.GetComponent<WeaponManager>().PickUpBoomerang();
+                Destroy(other.gameObject);
+            }
+            if (other.gameObject.CompareTag("laser_item")) {
+                player.GetComponent<WeaponManager>().PickUpLaser();
+                Destroy(other.gameObject);
+            }
+            if (other.gameObject.CompareTag("key")) {
+                inventory.AddKeys(1);
                 Destroy(other.gameObject);
             }
             if (other.gameObject.CompareTag("heart")) {
