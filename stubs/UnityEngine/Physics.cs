@@ -163,29 +163,13 @@ namespace UnityEngine
                 rb.transform.position += rb.velocity * Time.deltaTime;
             }
             List<Collider> colliders = World.Live<Collider>().Where(c => c.enabled).ToList();
-            Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
-            foreach (Collider a in colliders)
+            List<Collider> moving = colliders.Where(c => c.attachedRigidbody != null).ToList();
+            foreach (Collider a in moving.Where(c => !c.isTrigger))
             {
                 Rigidbody body = a.attachedRigidbody;
-                if (body == null)
+                foreach (Collider b in colliders.Where(c => !c.isTrigger && c.attachedRigidbody != body))
                 {
-                    continue;
-                }
-                foreach (Collider b in colliders)
-                {
-                    if (a == b || b.attachedRigidbody == body || now.ContainsKey((b, a)))
-                    {
-                        continue;
-                    }
                     float overlap = Overlap(a, b, out int axis);
-                    if (a.isTrigger || b.isTrigger)
-                    {
-                        if (overlap > 1e-5f)
-                        {
-                            now[(a, b)] = true;
-                        }
-                        continue;
-                    }
                     if (overlap > 0)
                     {
                         float side = Math.Sign(a.transform.position[axis] - b.transform.position[axis]);
@@ -199,9 +183,21 @@ namespace UnityEngine
                             body.velocity = v;
                         }
                     }
-                    if (overlap > -touching)
+                }
+            }
+            Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
+            foreach (Collider a in moving)
+            {
+                foreach (Collider b in colliders)
+                {
+                    if (b.attachedRigidbody == a.attachedRigidbody || now.ContainsKey((b, a)))
                     {
-                        now[(a, b)] = false;
+                        continue;
+                    }
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (Overlap(a, b, out int axis) > (trigger ? 1e-4f : -touching))
+                    {
+                        now[(a, b)] = trigger;
                     }
                 }
             }
