@@ -20,6 +20,9 @@ public static class Play
         Console.SetOut(TextWriter.Null);
         UnityEngine.Random.InitState(7);
         Cheat.godMode = false;
+        Door.roomTransition = false;
+        spawnWallmaster.wallmasterReset = false;
+        wallmasterMovement.resetting = false;
         SceneManager.Register(0, () =>
         {
             GameScene.Core();

@@ -18,6 +18,7 @@ public class WeaponTests
         Play.Press(KeyCode.LeftControl);
         Assert.Equal(Play.Player.transform.position.x + 0.7f, Play.At("Sword").x, 2);
         Assert.False(Play.Player.GetComponent<ArrowKeyMovement>().enabled);
+        Assert.True(Play.Player.GetComponent<Animator>().GetBool("attack_right"));
         Assert.True(Play.Until(() => Play.Find("Flying Sword") != null, 30));
         Assert.Null(Play.Find("Sword"));
         Assert.True(Play.Until(() => Play.Count("Sword Blast") == 4, 100));
