@@ -53,13 +53,14 @@ public static class Program
         IEnumerable<string> enemies = UnityEngine.Object.FindObjectsOfType<HasHealth>()
             .Where(h => !h.CompareTag("Player") && h.GetHealth() > 0)
             .Where(h => Mathf.FloorToInt((h.transform.position.x + 0.5f) / 16) == roomX && Mathf.FloorToInt((h.transform.position.y + 0.5f) / 11) == roomY)
-            .Select(h => h.name + "(" + h.GetHealth() + ")");
+            .Select(h => h.name + "(" + h.GetHealth() + ") at " + (Vector2)h.transform.position);
         return "t=" + Time.time.ToString("0.00") + " player=" + p + " facing=" + GameController.instance.facingDirection
             + " health=" + player.GetComponent<HasHealth>().GetHealth()
             + " | rupees " + GameObject.Find("Rupees").GetComponent<Text>().text + " bombs " + GameObject.Find("Bombs").GetComponent<Text>().text
             + " keys " + GameObject.Find("Keys").GetComponent<Text>().text + " " + GameObject.Find("Health").GetComponent<Text>().text
             + " | hearts " + Sprite("Heart 1") + " " + Sprite("Heart 2") + " " + Sprite("Heart 3")
             + " | weapons " + Sprite("Main Weapon") + " " + Sprite("Sub Weapon")
-            + " | enemies: " + string.Join(", ", enemies);
+            + " | enemies: " + string.Join(", ", enemies)
+            + (GameObject.Find("Old Man Text") != null ? " | text: " + GameObject.Find("Old Man Text").GetComponent<Text>().text : "");
     }
 }
