@@ -97,7 +97,7 @@ public static class GameScene
                 field.SetValue(audio, new AudioClip(field.Name.Replace("_sound_clip", "")));
             }
         }
-        GameObject mainCamera = Make("Main Camera", null, 39.5f, 7.13f, "MainCamera");
+        GameObject mainCamera = Make("Main Camera", null, 0, 0, "MainCamera");
         mainCamera.transform.position = new Vector3(39.5f, 7.13f, -13.81f);
         mainCamera.AddComponent<Camera>();
 

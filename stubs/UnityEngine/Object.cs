@@ -116,10 +116,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -182,7 +178,7 @@ namespace UnityEngine
             }
             else
             {
-                World.StopCoroutines(this);
+                World.StopCoroutines();
             }
         }
 
@@ -278,7 +274,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public bool CompareTag(string t)

@@ -20,12 +20,14 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
         public RigidbodyConstraints constraints;
 
+        /// <summary>
+        /// A continuous force on a body of mass 1.
+        /// </summary>
         public void AddForce(Vector3 force)
         {
-            velocity += force * (Time.deltaTime / mass);
+            velocity += force * Time.deltaTime;
         }
 
         internal void Keep()
@@ -113,18 +115,11 @@ namespace UnityEngine
         {
             get { return collider.gameObject; }
         }
-
-        public Transform transform
-        {
-            get { return collider.transform; }
-        }
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -270,7 +265,7 @@ namespace UnityEngine
                 if (!inside && enter <= exit && enter < nearest)
                 {
                     nearest = enter;
-                    hit = new RaycastHit { collider = c, point = origin + direction * enter, distance = enter };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;

@@ -9,19 +9,11 @@ using UnityEngine.SceneManagement;
 namespace UnityEngine
 {
     /// <summary>
-    /// Host side: builds a scene and runs it one frame at a time, at a fixed step.
+    /// Host side: runs the loaded scene one frame at a time, at a fixed step. SceneManager loads it.
     /// </summary>
     public static class Engine
     {
         public const float step = 0.02f;
-
-        /// <summary>
-        /// Destroys every object, runs build as a scene load, then wakes the new objects.
-        /// </summary>
-        public static void Load(Action build)
-        {
-            World.Load(build);
-        }
 
         public static void Frame()
         {
@@ -228,7 +220,7 @@ namespace UnityEngine
             return !c.owner.destroyed && !c.owner.gameObject.destroyed && c.owner.gameObject.activeInHierarchy;
         }
 
-        internal static void StopCoroutines(GameObject g)
+        internal static void StopCoroutines()
         {
             coroutines.RemoveAll(c => !Alive(c));
         }
