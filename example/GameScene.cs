@@ -210,9 +210,7 @@ public static class GameScene
     {
         GameObject g = Make("Enemies", parent, 0, 0);
         g.transform.position = roomOrigin;
-        g.AddComponent<BoxCollider>().center = new Vector3(7.5f, 5, 0);
-        g.GetComponent<BoxCollider>().size = new Vector3(16, 11, 1);
-        g.GetComponent<BoxCollider>().isTrigger = true;
+        Box(g, 16, 11, true).GetComponent<BoxCollider>().center = new Vector3(7.5f, 5, 0);
         roomEnemies enemies = g.AddComponent<roomEnemies>();
         enemies.numEnemiesInRoom = count;
         enemies.keyToSpawn = key;

@@ -317,7 +317,7 @@ namespace UnityEngine
                     c.gameObject.components.Remove(c);
                 }
             }
-            coroutines.RemoveAll(c => !Alive(c));
+            StopCoroutines();
         }
 
         private static void DestroyHierarchy(GameObject g)
