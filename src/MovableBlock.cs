@@ -41,7 +41,6 @@ public class MovableBlock : MonoBehaviour
                 if (currentPushDuration == requiredPushDuration)
                 {
                     MoveBlock(collision);
-                    AudioSource.PlayClipAtPoint(AudioManager.instance.found_secret_sound_clip, collision.gameObject.transform.position);
                 }
                 else
                 {
@@ -99,6 +98,7 @@ public class MovableBlock : MonoBehaviour
             return;
         }
 
+        AudioSource.PlayClipAtPoint(AudioManager.instance.found_secret_sound_clip, collision.gameObject.transform.position);
         StartCoroutine(CoroutineUtilities.MoveObjectOverTime(transform, initialPosition, moveToPosition, moveTime));
     }
 

@@ -141,9 +141,12 @@ public class RuleTests
     {
         Play.Scene(GameScene.BlockRoom);
         Play.Enter(56, 5);
+        System.IO.StringWriter output = new System.IO.StringWriter();
+        System.Console.SetOut(output);
         Play.Hold(60, KeyCode.RightArrow);
         Assert.Equal(new Vector3(58, 5), Play.At("Movable Block"));
         Assert.NotNull(Play.Find("Special Door"));
+        Assert.DoesNotContain("found_secret", output.ToString());
     }
 
     [Fact]
