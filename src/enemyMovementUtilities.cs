@@ -11,6 +11,8 @@ public class enemyMovementUtilities : MonoBehaviour
 
     public float movement_speed = 1f;
     public bool changingDirection;
+    // The direction the last wall or water bounce chose.
+    private Vector2 bounceDirection;
     private Movement movement;
     private Rigidbody rb;
 
@@ -203,11 +205,14 @@ public class enemyMovementUtilities : MonoBehaviour
         // Wallmaster and aquamentus never bounce off walls or water here.
         if (this.gameObject.GetComponent<wallmasterMovement>() != null || this.gameObject.GetComponent<aquamentusMovement>() != null) { return; }
 
-        // A keese ignores further wall or water hits while it is already changing direction. Other
-        // enemies re-run the bounce on every hit.
-        if ((this.gameObject.GetComponent<keeseMovement>() != null && (other.gameObject.CompareTag("wall") || other.gameObject.CompareTag("water")) && changingDirection == false) || //for keese
-                (this.gameObject.GetComponent<keeseMovement>() == null && (other.gameObject.CompareTag("wall") || other.gameObject.CompareTag("water")))) //for everything else
+        // Every enemy, a keese too, re-runs the bounce on every wall or water hit, even while it is
+        // already changing direction, so a bounce at a corner can't carry it into the other wall.
+        if (other.gameObject.CompareTag("wall") || other.gameObject.CompareTag("water"))
         {
+            // Set when an earlier hit already bounced the object, as at a corner where two walls
+            // are hit at once.
+            bool bounced = this.changingDirection;
+
             //Stop object from going anywhere
             this.changingDirection = true;
 
@@ -221,6 +226,13 @@ public class enemyMovementUtilities : MonoBehaviour
             //If its keese, keese will just choose a random direction to go from vs normal gameObjects.
             if (this.gameObject.GetComponent<keeseMovement>() != null)
             {
+                // After an earlier bounce, the keese starts from the direction that bounce chose, so
+                // the axis it turned away from the other wall stays turned.
+                if (bounced)
+                {
+                    x = bounceDirection.x;
+                    y = bounceDirection.y;
+                }
                 // Random.Range(-1, 2) gives -1, 0 or 1. The loop rerolls the (0, 0) case, so a
                 // keese always gets one of the eight straight or diagonal directions.
                 while (x == 0f && y == 0f)
@@ -343,6 +355,7 @@ public class enemyMovementUtilities : MonoBehaviour
 
             //Create that vector we're going to travel towards
             Vector2 ourAmazingVector = new Vector2(x, y);
+            bounceDirection = ourAmazingVector;
             
             // The position is snapped before the new velocity is set, so the move starts on the
             // half-cell grid.

@@ -96,6 +96,26 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AKeeseDrivenIntoACornerBouncesBackIntoTheRoom()
+    {
+        Play.Scene(GameScene.TrapRoom);
+        Play.Press(KeyCode.Alpha1);
+        Play.Enter(39.5f, 13.5f);
+        GameObject keese = Play.Find("Keese");
+        for (int run = 0; run < 20; run++)
+        {
+            Play.Put(keese, 34.6f + run % 2 * 0.3f, 13.6f);
+            keese.GetComponent<Movement>().setVelocity(new Vector2(-1, -1), 3);
+            for (int frame = 0; frame < 60; frame++)
+            {
+                Play.Hold(1);
+                Assert.InRange(keese.transform.position.x, 33f, 46f);
+                Assert.InRange(keese.transform.position.y, 12f, 21f);
+            }
+        }
+    }
+
+    [Fact]
     public void BladeTrapChargesAlongItsRowThenRetracts()
     {
         Play.Scene(GameScene.GoriyaRoom);
