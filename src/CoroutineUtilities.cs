@@ -27,17 +27,27 @@ public static class CoroutineUtilities
     }
 
     // Pushes the target one unit straight away from the hit point, along the axis where the gap is
-    // larger, so it stays on the grid.
+    // larger, so it stays on the grid. A wall or water within that unit holds the target in place.
     public static void Knockback(Vector3 hitPoint, Transform target)
     {
         Vector3 away = target.position - hitPoint;
+        Vector3 step;
         if (Mathf.Abs(away.x) >= Mathf.Abs(away.y))
         {
-            target.position += new Vector3(away.x > 0f ? 1.0f : -1.0f, 0.0f, 0.0f);
+            step = new Vector3(away.x > 0f ? 1.0f : -1.0f, 0.0f, 0.0f);
         }
         else
         {
-            target.position += new Vector3(0.0f, away.y > 0f ? 1.0f : -1.0f, 0.0f);
+            step = new Vector3(0.0f, away.y > 0f ? 1.0f : -1.0f, 0.0f);
         }
+
+        foreach (RaycastHit hit in Physics.RaycastAll(target.position, step, 1.0f))
+        {
+            if (hit.collider.CompareTag("wall") || hit.collider.CompareTag("water"))
+            {
+                return;
+            }
+        }
+        target.position += step;
     }
 }

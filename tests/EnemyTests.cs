@@ -30,6 +30,26 @@ public class EnemyTests
     }
 
     [Fact]
+    public void AnEnemyHitTowardAWallStaysInTheRoom()
+    {
+        Play.Scene(GameScene.TrapRoom);
+        Play.Enter(43.5f, 16);
+        Play.Player.GetComponent<HasHealth>().SetHealth(2.5f);
+        Play.Press(KeyCode.RightArrow, KeyCode.Alpha1);
+        GameObject stalfos = Play.Find("Stalfos");
+        Play.Put(stalfos, 45, 16);
+        Play.Press(KeyCode.LeftControl);
+        Assert.Equal(1f, stalfos.GetComponent<HasHealth>().GetHealth());
+        Assert.True(stalfos.GetComponent<Animator>().GetBool("stunned"));
+        Assert.Equal(45f, stalfos.transform.position.x, 1);
+        for (int frame = 0; frame < 500; frame++)
+        {
+            Play.Hold(1);
+            Assert.InRange(stalfos.transform.position.x, 33f, 46f);
+        }
+    }
+
+    [Fact]
     public void StrongStalfosTakesOnlyTheLaserUntilItsHelmetIsGone()
     {
         Play.Scene(GameScene.Entrance, GameScene.GoriyaRoom);

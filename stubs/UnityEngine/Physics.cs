@@ -120,6 +120,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
+        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -237,9 +238,18 @@ namespace UnityEngine
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit)
         {
-            hit = new RaycastHit();
+            hit = RaycastAll(origin, direction, float.MaxValue).OrderBy(h => h.distance).FirstOrDefault();
+            return hit.collider != null;
+        }
+
+        /// <summary>
+        /// Every collider the ray enters within maxDistance, triggers included; colliders that hold
+        /// the origin are skipped.
+        /// </summary>
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
             direction = direction.normalized;
-            float nearest = float.MaxValue;
             foreach (Collider c in World.Live<Collider>().Where(c => c.enabled))
             {
                 c.Bounds(out Vector3 min, out Vector3 max);
@@ -262,13 +272,12 @@ namespace UnityEngine
                     enter = Math.Max(enter, Math.Min(t1, t2));
                     exit = Math.Min(exit, Math.Max(t1, t2));
                 }
-                if (!inside && enter <= exit && enter < nearest)
+                if (!inside && enter <= exit && enter <= maxDistance)
                 {
-                    nearest = enter;
-                    hit = new RaycastHit { collider = c };
+                    hits.Add(new RaycastHit { collider = c, distance = enter });
                 }
             }
-            return hit.collider != null;
+            return hits.ToArray();
         }
     }
 }
