@@ -22,8 +22,6 @@ public class Door : MonoBehaviour
     private IEnumerator MoveToNextRoom(GameObject player)
     {
         roomTransition = true;
-        ArrowKeyMovement controls = player.GetComponent<ArrowKeyMovement>();
-        controls.enabled = false;
         player.GetComponent<Rigidbody>().velocity = Vector3.zero;
 
         // Rooms are 16 units wide and 11 tall. The player lands two units past the doorway's far
@@ -55,7 +53,9 @@ public class Door : MonoBehaviour
         StartCoroutine(CoroutineUtilities.MoveObjectOverTime(player.transform, player.transform.position, playerEnd, transitionTime));
         yield return StartCoroutine(CoroutineUtilities.MoveObjectOverTime(cameraTransform, cameraTransform.position, cameraTransform.position + roomOffset, transitionTime));
 
-        controls.enabled = true;
+        // The carry set the player's position on every frame, so the controls stay as they are. A
+        // player whose movement was turned off meanwhile stands still instead of gliding on.
+        player.GetComponent<Rigidbody>().velocity = Vector3.zero;
         roomTransition = false;
     }
 }

@@ -63,14 +63,22 @@ public class RoomTests
     [Fact]
     public void TheOldManTypesHisTextWhileThePlayerWaits()
     {
-        Play.Scene(GameScene.OldManRoom);
-        Play.Enter(55.5f, 14);
+        Play.Scene(GameScene.BlockRoom, GameScene.OldManRoom);
+        Play.Enter(58, 3);
+        Play.Hold(90, KeyCode.UpArrow);
+        Play.Hold(31, KeyCode.LeftArrow);
+        WalkUpThroughADoor();
         Text text = Play.Find("Old Man Text").GetComponent<Text>();
         ArrowKeyMovement movement = Play.Player.GetComponent<ArrowKeyMovement>();
-        Play.Hold(25);
-        Assert.InRange(text.text.Length, 4, 6);
+        Vector3 at = Play.Player.transform.position;
+        Play.Hold(10, KeyCode.RightArrow);
+        Play.Hold(10, KeyCode.UpArrow);
+        Assert.Equal(at, Play.Player.transform.position);
+        Assert.InRange(text.text.Length, 1, 31);
         Assert.False(movement.enabled);
         Assert.True(Play.Until(() => movement.enabled, 400));
         Assert.Equal("THE BLOCK WAS THE KEY. WELL DONE.", text.text);
+        Play.Hold(10, KeyCode.RightArrow);
+        Assert.True(Play.Player.transform.position.x > at.x);
     }
 }
