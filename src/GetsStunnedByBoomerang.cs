@@ -11,16 +11,29 @@ public class GetsStunnedByBoomerang : MonoBehaviour
         //this stops the enemy when it's hit by the boomerang
         if (other.gameObject.CompareTag("boomerang"))
         {
-            // The stun only zeroes velocity. The wait that follows restores nothing, so the enemy
-            // stays still until its movement script sets a new velocity.
+            // The stun holds the enemy still for stunDuration, then gives back its velocity.
             StartCoroutine(this.stunEnemy(this.gameObject.GetComponent<Movement>()));
         }
     }
 
     private IEnumerator stunEnemy(Movement enemy)
     {
-        enemy.setVelocity(new Vector2(0f, 0f), 0f);
-        
-        yield return new WaitForSeconds(this.stunDuration);
+        Rigidbody rb = this.GetComponent<Rigidbody>();
+        Vector3 velocity = rb.velocity;
+        float stunEnd = Time.time + this.stunDuration;
+
+        // The velocity is zeroed every frame, so a movement script that sets one meanwhile can't
+        // move the enemy; the last one it set is kept for when the stun ends.
+        while (Time.time < stunEnd)
+        {
+            if (rb.velocity != Vector3.zero)
+            {
+                velocity = rb.velocity;
+            }
+            enemy.setVelocity(new Vector2(0f, 0f), 0f);
+            yield return null;
+        }
+
+        rb.velocity = velocity;
     }
 }

@@ -127,7 +127,7 @@ public class Sword : Weapon
         GameObject blast_top_right = Instantiate(prefab3, center, top_right_rotation);
         GameObject blast_bot_left = Instantiate(prefab3, center, bottom_left_rotation);
         GameObject blast_bot_right = Instantiate(prefab3, center, bottom_right_rotation);
-        blast_top_left.GetComponent<Rigidbody>().AddForce(top_left_target);
+        blast_top_left.GetComponent<Rigidbody>().AddForce(top_left_target - center);
 
         float initial_time = Time.time;
         float progress = (Time.time - initial_time) / blast_duration;

@@ -132,14 +132,15 @@ public class bladeTrapMovement : MonoBehaviour
 
     /// <summary>
     /// The trap is moved by the velocity set before the call; this only waits until 5 units have
-    /// been covered. A zero x velocity takes the rightward branch.
+    /// been covered, or until something solid stops the trap. A zero x velocity takes the rightward
+    /// branch.
     /// </summary>
     IEnumerator MoveBladeTrapHorizontally()
     {
         if (rb.velocity.x < 0)
         {
             float finalX = transform.position.x - 5.0f;
-            while (transform.position.x > finalX)
+            while (transform.position.x > finalX && rb.velocity.x < 0)
             {
                 yield return null;
             }
@@ -148,7 +149,7 @@ public class bladeTrapMovement : MonoBehaviour
         {
             float finalX = transform.position.x + 5.0f;
 
-            while (transform.position.x < finalX)
+            while (transform.position.x < finalX && rb.velocity.x > 0)
             {
                 yield return null;
             }
@@ -168,7 +169,7 @@ public class bladeTrapMovement : MonoBehaviour
         if (rb.velocity.y < 0)
         {
             float finalY = transform.position.y - 2.5f;
-            while (transform.position.y > finalY)
+            while (transform.position.y > finalY && rb.velocity.y < 0)
             {
                 yield return null;
             }
@@ -176,7 +177,7 @@ public class bladeTrapMovement : MonoBehaviour
         else
         {
             float finalY = transform.position.y + 2.5f;
-            while (transform.position.y < finalY)
+            while (transform.position.y < finalY && rb.velocity.y > 0)
             {
                 yield return null;
             }

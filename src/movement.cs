@@ -46,7 +46,7 @@ public class Movement : MonoBehaviour
         
         if (y*2 % 2 != 0 && y * 2 % 2 != 1 && Mathf.Abs(current_input.x) > 0f)
         {
-            this.transform.position = new Vector3((float)x, yfinal, 0);
+            this.transform.position = new Vector3(this.transform.position.x, yfinal, 0);
         }
     }
 

@@ -71,9 +71,13 @@ public class WeaponTests
         Play.Press(KeyCode.LeftAlt);
         HitDetector boomerang = Play.Find("Boomerang").GetComponent<HitDetector>();
         Assert.True(Play.Until(() => boomerang.has_hit, 30));
-        Assert.Equal(Vector3.zero, stalfos.GetComponent<Rigidbody>().velocity);
+        Rigidbody body = stalfos.GetComponent<Rigidbody>();
+        Assert.Equal(Vector3.zero, body.velocity);
         Assert.True(Play.Until(() => Play.Find("Boomerang") == null, 100));
         Assert.False(GameController.instance.isAttacking);
+        Play.Hold(40);
+        Assert.Equal(Vector3.zero, body.velocity);
+        Assert.True(Play.Until(() => body.velocity != Vector3.zero, 40));
     }
 
     [Fact]
