@@ -140,7 +140,7 @@ public class aquamentusMovement : MonoBehaviour
         // steps are taken there.
         while (transform.position.x % 16.0f > 8.0f && transform.position.x % 16.0f < 13.0f && numCellsProgressed < cellsToProgress)
         {
-            yield return StartCoroutine(MoveAquamenus());
+            yield return StartCoroutine(MoveAquamentus());
             numCellsProgressed++;
 
             yield return null;
@@ -155,14 +155,14 @@ public class aquamentusMovement : MonoBehaviour
             // leaves that region. For example, x = 24 gives 8.
             while (transform.position.x % 16.0f <= 8.0f)
             {
-                yield return StartCoroutine(MoveAquamenus());
+                yield return StartCoroutine(MoveAquamentus());
             }
         }
         else if (transform.position.x % 16.0f >= 13.0f)
         {
             while (transform.position.x % 16.0f >= 13.0f)
             {
-                yield return StartCoroutine(MoveAquamenus());
+                yield return StartCoroutine(MoveAquamentus());
             }
         }
     }
@@ -171,7 +171,7 @@ public class aquamentusMovement : MonoBehaviour
     /// The rigidbody's velocity carries the boss half a unit, then x is snapped to the exact
     /// target. If changingDirection is set meanwhile, the step ends early without a snap.
     /// </summary>
-    IEnumerator MoveAquamenus()
+    IEnumerator MoveAquamentus()
     {
         if (rb.velocity.x < 0)
         {

@@ -47,7 +47,7 @@ public class wallmasterMovement : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(AudioManager.instance.wallmaster_cry_sound_clip, gameObject.transform.position);
         grab.SetBool("grab", false);
-        StartCoroutine(CycleMovment()); //Start the movment cycle
+        StartCoroutine(CycleMovement()); //Start the movment cycle
     }
 
     void Update(){
@@ -61,7 +61,7 @@ public class wallmasterMovement : MonoBehaviour
 
 
     //Cycles from the wall the link enter to the player and then back to teh wall
-    IEnumerator CycleMovment() {
+    IEnumerator CycleMovement() {
         retract=false;
 
         //Move from the spawn wall
