@@ -40,32 +40,32 @@ public class Laser : Weapon
 
     private void SummonGun() {
         Vector3 gunPos = transform.position;
-        Vector3 lazerPos;
+        Vector3 orbPos;
         Quaternion rotationAngle;
         if (GameController.instance.facingDirection == Direction.UP) {
             animator.SetTrigger("attack_up");
             gunPos += new Vector3(-horizontal_offset, gun_hold_offset, 0.0f);
-            lazerPos = gunPos + new Vector3(0, orb_offset, 0);
+            orbPos = gunPos + new Vector3(0, orb_offset, 0);
             rotationAngle = Quaternion.identity;
         } else if (GameController.instance.facingDirection == Direction.LEFT) {
             animator.SetTrigger("attack_left");
             gunPos += new Vector3(-gun_hold_offset, -vertical_offset, 0.0f);
-            lazerPos = gunPos + new Vector3(-orb_offset, 0, 0);
+            orbPos = gunPos + new Vector3(-orb_offset, 0, 0);
             rotationAngle = Quaternion.Euler(0, 0, 90);
         } else if (GameController.instance.facingDirection == Direction.RIGHT) {
             animator.SetTrigger("attack_right");
             gunPos += new Vector3(gun_hold_offset, -vertical_offset, 0.0f);
-            lazerPos = gunPos + new Vector3(orb_offset, 0, 0);
+            orbPos = gunPos + new Vector3(orb_offset, 0, 0);
             rotationAngle = Quaternion.Euler(0, 0, -90);
         } else {
             animator.SetTrigger("attack_down");
             gunPos += new Vector3(horizontal_offset, -gun_hold_offset, 0.0f);
-            lazerPos = gunPos + new Vector3(0, -orb_offset, 0);
+            orbPos = gunPos + new Vector3(0, -orb_offset, 0);
             rotationAngle = Quaternion.Euler(0, 0, 180);
         }
 
         gun = Instantiate(prefab1, gunPos, rotationAngle);
-        orb = Instantiate(prefab2, lazerPos, Quaternion.identity); 
+        orb = Instantiate(prefab2, orbPos, Quaternion.identity); 
     }
 
     // Launches a straight-line laser that stretches over time, damaging all enemies who are in its path.

@@ -80,40 +80,40 @@ public class enemyMovementUtilities : MonoBehaviour
     {
         // Only one axis is checked, in the order left, right, down, up, so a diagonal velocity
         // waits on x alone. With zero velocity the coroutine ends at once.
-        int finalX;
+        int finalCoordinate;
         //wait till object is in the center of a cell based off its velocity
         if (this.rb.velocity.x < 0f)
         {
             // Moving left from 3.4 waits until x <= 3. If startingX is already whole, Floor
             // returns the same value and the wait ends at once.
-            finalX = Mathf.FloorToInt(startingX);
+            finalCoordinate = Mathf.FloorToInt(startingX);
             // The loop also ends as soon as changingDirection is set, so a collision cuts the wait
             // short.
-            while (this.transform.position.x > finalX && changingDirection == false)
+            while (this.transform.position.x > finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
         }
         else if (this.rb.velocity.x > 0f)
         {
-            finalX = Mathf.CeilToInt(startingX);
-            while (this.transform.position.x < finalX && changingDirection == false)
+            finalCoordinate = Mathf.CeilToInt(startingX);
+            while (this.transform.position.x < finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
         }
         else if (this.rb.velocity.y < 0f)
         {
-            finalX = Mathf.FloorToInt(startingY);
-            while (this.transform.position.y > finalX && changingDirection == false)
+            finalCoordinate = Mathf.FloorToInt(startingY);
+            while (this.transform.position.y > finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
         }
         else if (this.rb.velocity.y > 0f)
         {
-            finalX = Mathf.CeilToInt(startingY);
-            while (this.transform.position.y < finalX && changingDirection == false)
+            finalCoordinate = Mathf.CeilToInt(startingY);
+            while (this.transform.position.y < finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
@@ -126,7 +126,7 @@ public class enemyMovementUtilities : MonoBehaviour
     /// </summary>
     public IEnumerator GetToClosestCenterOrEdgeOfCell(float startingX, float startingY)
     {
-        float finalX;
+        float finalCoordinate;
         if (this.rb.velocity.x < 0f)
         {
             int roundDown = Mathf.FloorToInt(startingX);
@@ -136,10 +136,10 @@ public class enemyMovementUtilities : MonoBehaviour
             // is 3. Ties go to roundDown.
             if (Mathf.Abs(roundUp - startingX) < Mathf.Abs(startingX - roundDown))
             {
-                finalX = roundUp - .5f;
+                finalCoordinate = roundUp - .5f;
             }
-            else { finalX = roundDown; }
-            while (this.transform.position.x > finalX && changingDirection == false)
+            else { finalCoordinate = roundDown; }
+            while (this.transform.position.x > finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
@@ -152,10 +152,10 @@ public class enemyMovementUtilities : MonoBehaviour
             if (Mathf.Abs(roundUp - startingX) < Mathf.Abs(startingX - roundDown))
             {
                 // Moving right from 3.7 the target is 4. From 3.3 it is 3.5.
-                finalX = roundUp;
+                finalCoordinate = roundUp;
             }
-            else { finalX = roundDown + .5f; }
-            while (this.transform.position.x < finalX && changingDirection == false)
+            else { finalCoordinate = roundDown + .5f; }
+            while (this.transform.position.x < finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
@@ -167,10 +167,10 @@ public class enemyMovementUtilities : MonoBehaviour
 
             if (Mathf.Abs(roundUp - startingY) < Mathf.Abs(startingY - roundDown))
             {
-                finalX = roundUp - .5f;
+                finalCoordinate = roundUp - .5f;
             }
-            else { finalX = roundDown; }
-            while (this.transform.position.y > finalX && changingDirection == false)
+            else { finalCoordinate = roundDown; }
+            while (this.transform.position.y > finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
@@ -182,10 +182,10 @@ public class enemyMovementUtilities : MonoBehaviour
 
             if (Mathf.Abs(roundUp - startingY) < Mathf.Abs(startingY - roundDown))
             {
-                finalX = roundUp;
+                finalCoordinate = roundUp;
             }
-            else { finalX = roundDown + .5f; }
-            while (this.transform.position.y < finalX && changingDirection == false)
+            else { finalCoordinate = roundDown + .5f; }
+            while (this.transform.position.y < finalCoordinate && changingDirection == false)
             {
                 yield return null;
             }
@@ -354,23 +354,23 @@ public class enemyMovementUtilities : MonoBehaviour
             }
 
             //Create that vector we're going to travel towards
-            Vector2 ourAmazingVector = new Vector2(x, y);
-            bounceDirection = ourAmazingVector;
+            Vector2 newDirection = new Vector2(x, y);
+            bounceDirection = newDirection;
             
             // The position is snapped before the new velocity is set, so the move starts on the
             // half-cell grid.
-            movement.resetGameObjectPosition(ourAmazingVector);
+            movement.resetGameObjectPosition(newDirection);
 
             if (this.gameObject.GetComponent<keeseMovement>() != null)
             {
                 // This speed is 0 to 5 and is not stored in movement_speed, so GetMovementSpeed
                 // still returns the earlier keese speed.
                 float randomKeeseSpeed = Random.Range(0, 6);
-                movement.setVelocity(ourAmazingVector, randomKeeseSpeed);
+                movement.setVelocity(newDirection, randomKeeseSpeed);
             }
             else
             {
-                movement.setVelocity(ourAmazingVector, this.movement_speed);
+                movement.setVelocity(newDirection, this.movement_speed);
             }
         }
     }

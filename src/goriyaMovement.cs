@@ -12,7 +12,7 @@ public class goriyaMovement : MonoBehaviour
     private Movement movement;
     private enemyMovementUtilities enemyMoves;
     private Transform tf;
-    private float deltaTime;
+    private float targetFrame;
     public Direction facingDirection = Direction.DOWN;
     private Animator animator;
 
@@ -28,7 +28,7 @@ public class goriyaMovement : MonoBehaviour
     void Start()
     {
         this.tf = GetComponent<Transform>();
-        this.deltaTime = 0;
+        this.targetFrame = 0;
         movement.setRandomVelocity(enemyMoves.GetMovementSpeed());
         StartCoroutine(GoriyaMovement());
     }
@@ -63,24 +63,24 @@ public class goriyaMovement : MonoBehaviour
     {
         while (true)
         {
-            float currentTime = Time.frameCount;
+            float currentFrame = Time.frameCount;
             // The target is 20 to 199 frames ahead. Both values are frame counts, not seconds.
-            this.deltaTime = currentTime + Random.Range(20, 200);
+            this.targetFrame = currentFrame + Random.Range(20, 200);
 
-            yield return StartCoroutine(this.ChangeDirections(currentTime, this.deltaTime));
+            yield return StartCoroutine(this.ChangeDirections(currentFrame, this.targetFrame));
             enemyMoves.changingDirection = false;
 
             yield return null;
         }
     }
 
-    public IEnumerator ChangeDirections(float currentTime, float deltaTime)
+    public IEnumerator ChangeDirections(float currentFrame, float targetFrame)
     {
         // The loop ends when the frame count lands exactly on the target. A wall hit also ends it,
         // and then no new direction is picked here.
-        while (enemyMoves.changingDirection == false && Mathf.Abs(currentTime - deltaTime) > 0.1f) //Waits until the chosen frame is reached or the direction is changed.
+        while (enemyMoves.changingDirection == false && Mathf.Abs(currentFrame - targetFrame) > 0.1f) //Waits until the chosen frame is reached or the direction is changed.
         {
-            currentTime = Time.frameCount;
+            currentFrame = Time.frameCount;
 
             yield return null;
         }

@@ -104,60 +104,60 @@ public class keeseMovement : MonoBehaviour
 
     IEnumerator MoveKeese()
     {
-        float finalX;
+        float finalCoordinate;
 
         //wait till object is in the center of a cell based off its velocity
         if (rb.velocity.x < 0f)
         {
             // Each step is half a cell. When it is not cut short, the position is snapped to the
             // exact target to undo per-frame overshoot.
-            finalX = this.transform.position.x - 0.5f;
+            finalCoordinate = this.transform.position.x - 0.5f;
 
-            while (this.transform.position.x > finalX && enemyMoves.changingDirection == false)
+            while (this.transform.position.x > finalCoordinate && enemyMoves.changingDirection == false)
             {
                 yield return null;
             }
             // After a collision there is no snap, so the bounce's own position correction stands.
             if (enemyMoves.changingDirection == false) //change direction if another keese isn't in the way
             {
-                this.transform.position = new Vector3(finalX, this.transform.position.y);
+                this.transform.position = new Vector3(finalCoordinate, this.transform.position.y);
             }
             
         }
         else if (rb.velocity.x > 0f)
         {
-            finalX = this.transform.position.x + 0.5f;
-            while (this.transform.position.x < finalX && enemyMoves.changingDirection == false)
+            finalCoordinate = this.transform.position.x + 0.5f;
+            while (this.transform.position.x < finalCoordinate && enemyMoves.changingDirection == false)
             {
                 yield return null;
             }
             if (enemyMoves.changingDirection == false)
             {
-                this.transform.position = new Vector3(finalX, this.transform.position.y);
+                this.transform.position = new Vector3(finalCoordinate, this.transform.position.y);
             }
         }
         else if (rb.velocity.y < 0f)
         {
-            finalX = this.transform.position.y - 0.5f;
-            while (this.transform.position.y > finalX && enemyMoves.changingDirection == false)
+            finalCoordinate = this.transform.position.y - 0.5f;
+            while (this.transform.position.y > finalCoordinate && enemyMoves.changingDirection == false)
             {
                 yield return null;
             }
             if (enemyMoves.changingDirection == false)
             {
-                this.transform.position = new Vector3(this.transform.position.x, finalX);
+                this.transform.position = new Vector3(this.transform.position.x, finalCoordinate);
             }
         }
         else if (rb.velocity.y > 0f)
         {
-            finalX = this.transform.position.y + 0.5f;
-            while (this.transform.position.y < finalX && enemyMoves.changingDirection == false)
+            finalCoordinate = this.transform.position.y + 0.5f;
+            while (this.transform.position.y < finalCoordinate && enemyMoves.changingDirection == false)
             {
                 yield return null;
             }
             if (enemyMoves.changingDirection == false)
             {
-                this.transform.position = new Vector3(this.transform.position.x, finalX);
+                this.transform.position = new Vector3(this.transform.position.x, finalCoordinate);
             }
         }
         yield return null;

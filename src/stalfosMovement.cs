@@ -12,7 +12,7 @@ public class stalfosMovement : MonoBehaviour
     private Movement movement;
     private enemyMovementUtilities enemyMoves;
     private Transform tf;
-    private float deltaTime;
+    private float targetFrame;
 
     private void Awake()
     {
@@ -25,7 +25,7 @@ public class stalfosMovement : MonoBehaviour
     void Start()
     {
         this.tf = GetComponent<Transform>();
-        this.deltaTime = 0;
+        this.targetFrame = 0;
         movement.setRandomVelocity(enemyMoves.GetMovementSpeed());
         StartCoroutine(StalfosMovement());
     }
@@ -34,24 +34,24 @@ public class stalfosMovement : MonoBehaviour
     {
         while (true)
         {
-            float currentTime = Time.frameCount;
+            float currentFrame = Time.frameCount;
             // The target is 20 to 199 frames ahead.
-            this.deltaTime = currentTime + Random.Range(20, 200);
+            this.targetFrame = currentFrame + Random.Range(20, 200);
 
-            yield return StartCoroutine(this.ChangeDirections(currentTime, this.deltaTime));
+            yield return StartCoroutine(this.ChangeDirections(currentFrame, this.targetFrame));
             enemyMoves.changingDirection = false;
 
             yield return null;
         }
     }
 
-    public IEnumerator ChangeDirections(float currentTime, float deltaTime)
+    public IEnumerator ChangeDirections(float currentFrame, float targetFrame)
     {
         // The exact-equality wait on the frame count ends on the target frame. A wall hit ends it
         // early and skips the new direction.
-        while (enemyMoves.changingDirection == false && Mathf.Abs(currentTime - deltaTime) > 0.1f) //Waits until the chosen frame is reached or the direction is changed.
+        while (enemyMoves.changingDirection == false && Mathf.Abs(currentFrame - targetFrame) > 0.1f) //Waits until the chosen frame is reached or the direction is changed.
         {
-            currentTime = Time.frameCount;
+            currentFrame = Time.frameCount;
             
             yield return null;
         }

@@ -23,7 +23,7 @@ public class wallmasterMovement : MonoBehaviour
     private Movement movement;
     private enemyMovementUtilities enemyMoves;
 
-    private Animator grab;
+    private Animator animator;
     private bool retract;
     private bool hasGrabbedPlayer;
     //Sets the current wall the wallmaster is on
@@ -37,7 +37,7 @@ public class wallmasterMovement : MonoBehaviour
         rb=GetComponent<Rigidbody>();
         movement=GetComponent<Movement>();
         enemyMoves=GetComponent<enemyMovementUtilities>();
-        grab=GetComponent<Animator>();
+        animator=GetComponent<Animator>();
         player=GameObject.Find("Player");
 
     }
@@ -46,7 +46,7 @@ public class wallmasterMovement : MonoBehaviour
     void Start()
     {
         AudioSource.PlayClipAtPoint(AudioManager.instance.wallmaster_cry_sound_clip, gameObject.transform.position);
-        grab.SetBool("grab", false);
+        animator.SetBool("grab", false);
         StartCoroutine(CycleMovement()); //Start the movment cycle
     }
 
@@ -168,26 +168,26 @@ public class wallmasterMovement : MonoBehaviour
     /// when the position reaches the target.
     /// </summary>
     IEnumerator MoveEnemyDeltaCells(float delta){
-        float finalX;
+        float finalCoordinate;
         // Waits until the game object has moved delta units in its direction of travel
         if(rb.velocity.x < 0f){
-            finalX=transform.position.x - delta;
-            while(transform.position.x>finalX){
+            finalCoordinate=transform.position.x - delta;
+            while(transform.position.x>finalCoordinate){
                 yield return null;
             }
         }else if(rb.velocity.x > 0f){
-            finalX=transform.position.x + delta;
-            while(transform.position.x<finalX){
+            finalCoordinate=transform.position.x + delta;
+            while(transform.position.x<finalCoordinate){
                 yield return null;
             }
         }else if(rb.velocity.y < 0f){
-            finalX=transform.position.y - delta;
-            while(transform.position.y>finalX){
+            finalCoordinate=transform.position.y - delta;
+            while(transform.position.y>finalCoordinate){
                 yield return null;
             }
         }else if(rb.velocity.y > 0f){
-            finalX=transform.position.y + delta;
-            while(transform.position.y<finalX){
+            finalCoordinate=transform.position.y + delta;
+            while(transform.position.y<finalCoordinate){
                 yield return null;
             }
         }
@@ -230,7 +230,7 @@ public class wallmasterMovement : MonoBehaviour
         Debug.Log("GOTCHA");
         player.GetComponent<HasHealth>().AlterHealth(-1);
             
-        grab.SetBool("grab", true);
+        animator.SetBool("grab", true);
         other.GetComponent<ArrowKeyMovement>().enabled=false;
         other.GetComponent<WeaponManager>().enabled=false;
         // This shared flag blocks further grabs until the reset ends. It also makes rooms with no
@@ -249,7 +249,7 @@ public class wallmasterMovement : MonoBehaviour
         player.GetComponent<BoxCollider>().enabled=true;
         player.GetComponent<ArrowKeyMovement>().enabled=true;
         player.GetComponent<WeaponManager>().enabled=true;
-        grab.SetBool("grab", false);
+        animator.SetBool("grab", false);
 
         // Both flags are cleared last, so rooms and other wallmasters see the reset until the
         // player is active again.
