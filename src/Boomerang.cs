@@ -6,7 +6,7 @@ public class Boomerang : Weapon
     [SerializeField] private float boomerangRange = 5f;
     [SerializeField] private float boomerangLaunchTime = 0.5f;
     [SerializeField] private float boomerangPauseDuration = 0.25f;
-    [SerializeField] private float boomerangRotation = 1.0f * 25.0f;
+    [SerializeField] private float boomerangRotation = 25.0f;
     private float boomerangReturnTime;
     [SerializeField] private float pickupAnimationDuration = 0.25f;
 

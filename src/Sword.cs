@@ -109,18 +109,17 @@ public class Sword : Weapon
         sword_is_flying = false;
     }
 
-    private IEnumerator swordBlast(Vector3 target) {
+    private IEnumerator swordBlast(Vector3 center) {
         // Creates four blast attacks in each cardinal direction, with the rotation applied so appropriate animation is communicated.
-        Vector3 center = target;
         // Targets sit on the diagonals at blast_range (1.1 units) along each axis from the centre.
-        Vector3 top_left_target = center + new Vector3(-1.0f * blast_range, 1.0f * blast_range, 0);
+        Vector3 top_left_target = center + new Vector3(-blast_range, blast_range, 0);
         Quaternion top_left_rotation = Quaternion.identity;
-        Vector3 top_right_target = center + new Vector3(1.0f * blast_range, 1.0f * blast_range, 0);
+        Vector3 top_right_target = center + new Vector3(blast_range, blast_range, 0);
         // The rotations flip the blast prefab so each of the four copies faces its own corner.
         Quaternion top_right_rotation = Quaternion.Euler(0, 180, 0);
-        Vector3 bottom_left_target = center + new Vector3(-1.0f * blast_range, -1.0f * blast_range, 0);
+        Vector3 bottom_left_target = center + new Vector3(-blast_range, -blast_range, 0);
         Quaternion bottom_left_rotation = Quaternion.Euler(180, 0, 0);
-        Vector3 bottom_right_target = center + new Vector3(1.0f * blast_range, -1.0f * blast_range, 0);
+        Vector3 bottom_right_target = center + new Vector3(blast_range, -blast_range, 0);
         Quaternion bottom_right_rotation = Quaternion.Euler(180, 180, 0);
 
         GameObject blast_top_left = Instantiate(prefab3, center, top_left_rotation);

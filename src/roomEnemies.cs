@@ -36,7 +36,7 @@ public class roomEnemies : MonoBehaviour
         if(transform.GetComponentInChildren<holdsAKey>() != null){
             keyEnemy = transform.GetComponentInChildren<holdsAKey>().gameObject;
             // This key is created at start, and Update keeps moving it to the holding enemy.
-            keyAttachedToEnemy = (GameObject)Instantiate(keyToSpawn, keyEnemy.transform.position, Quaternion.identity);
+            keyAttachedToEnemy = Instantiate(keyToSpawn, keyEnemy.transform.position, Quaternion.identity);
         }
 
 
@@ -70,7 +70,7 @@ public class roomEnemies : MonoBehaviour
                         childEnemy.SetActive(false);
                         // Destroy is deferred and SetParent appends the clone last, so GetChild(i)
                         // still reaches each original during the loop.
-                        GameObject enemy = (GameObject)Instantiate(childEnemy, new Vector3(childEnemy.transform.position.x,childEnemy.transform.position.y), Quaternion.identity); //Duplicated the game object and spawns it in teh desired position
+                        GameObject enemy = Instantiate(childEnemy, new Vector3(childEnemy.transform.position.x,childEnemy.transform.position.y), Quaternion.identity); //Duplicated the game object and spawns it in teh desired position
                         if(transform != null){
                             enemy.transform.SetParent(transform); //Checks that transform if not null to set the parent (rooms game objects)
                         }
@@ -109,7 +109,7 @@ public class roomEnemies : MonoBehaviour
                         }
                         // Cloning the activated original yields an active enemy at its x and y,
                         // with z set to zero.
-                        GameObject enemy = (GameObject)Instantiate(childEnemy, new Vector3(childEnemy.transform.position.x,childEnemy.transform.position.y), Quaternion.identity); //Duplicated the game object and spawns it in teh desired position
+                        GameObject enemy = Instantiate(childEnemy, new Vector3(childEnemy.transform.position.x,childEnemy.transform.position.y), Quaternion.identity); //Duplicated the game object and spawns it in teh desired position
                         if(transform != null){
                         enemy.transform.SetParent(transform); //Checks that transform if not null to set the parent (rooms game objects)
                         }

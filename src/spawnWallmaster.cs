@@ -111,7 +111,7 @@ public class spawnWallmaster : MonoBehaviour
         isSpawning=true; // Now spawning the wallmaster
         
         //Instantiate a wallmaster on the board
-        GameObject Wallmaster=(GameObject)Instantiate(wallmaster_prefab, new Vector3(wallmasterPos.x,wallmasterPos.y,wallmasterPos.z), Quaternion.identity);
+        Instantiate(wallmaster_prefab, wallmasterPos, Quaternion.identity);
         
         
         yield return new WaitForSeconds(delta);

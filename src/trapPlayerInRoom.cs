@@ -23,7 +23,7 @@ public class trapPlayerInRoom : MonoBehaviour
         if(other.gameObject.CompareTag("Player") && clone==null && transform.parent.Find("Door To Be Locked")!=null)
         {
             Vector3 collisionPosition = transform.parent.Find("Door To Be Locked").gameObject.transform.position;
-            clone=(GameObject)Instantiate(trappedDoor, collisionPosition, Quaternion.identity); //Draws the new door trapping the player in the room to prevent them
+            clone=Instantiate(trappedDoor, collisionPosition, Quaternion.identity); //Draws the new door trapping the player in the room to prevent them
             clone.transform.parent=transform; //Parents the door to this room
         }
     }
