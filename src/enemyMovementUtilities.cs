@@ -262,16 +262,16 @@ public class enemyMovementUtilities : MonoBehaviour
             }
 
             //Find explicit point of contact
-            Vector3 closestPointInMyCollider = other.ClosestPoint(transform.position);
+            Vector3 pointOfContact = other.ClosestPoint(transform.position);
             // Contact x is taken modulo 16 and y modulo 11, so the edge bands below are measured
             // within that span. A contact at x 17.2 gives 1.2.
-            float PointofContactInXCell = (closestPointInMyCollider.x) % 16f;
-            float PointofContactInYCell = (closestPointInMyCollider.y) % 11f;
+            float PointofContactInXCell = (pointOfContact.x) % 16f;
+            float PointofContactInYCell = (pointOfContact.y) % 11f;
 
             //Consider point of contact and distance between object and point of contact
 
             //This basically checks if any point in the range of 0-1.5 or 13.5-15 (LeftmostandRightmostcell) in PointOfContactxCell was hit, which then
-            //it checks the closestpointinmycollider for their distance. For example, if closestpointinmycollider.x is 0 (leftmostside), and the object
+            //it checks the pointOfContact for their distance. For example, if pointOfContact.x is 0 (leftmostside), and the object
             //is slightly to the right of the wall, a collision is observed. This will check for the distance of that gameObject in reference to the wall. If the
             //difference is negative (since the wall is on the left), then it'll do the inverse of that position, so the gameObject will travel more to the right
             //since that's where the player came from. This is done for all cases.
@@ -312,8 +312,8 @@ public class enemyMovementUtilities : MonoBehaviour
             else
             {
                 //diff between our object and point of contact
-                float xdiff = (closestPointInMyCollider.x) - (this.transform.position.x);
-                float ydiff = (closestPointInMyCollider.y) - (this.transform.position.y);
+                float xdiff = (pointOfContact.x) - (this.transform.position.x);
+                float ydiff = (pointOfContact.y) - (this.transform.position.y);
 
                 // Away from the edges, the axis with the larger gap to the contact is treated as
                 // the blocked one. Ties go to x.

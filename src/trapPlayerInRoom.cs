@@ -22,8 +22,8 @@ public class trapPlayerInRoom : MonoBehaviour
         // which also gives its position.
         if(other.gameObject.CompareTag("Player") && clone==null && transform.parent.Find("Door To Be Locked")!=null)
         {
-            Vector3 collisionPosition = transform.parent.Find("Door To Be Locked").gameObject.transform.position;
-            clone=Instantiate(trappedDoor, collisionPosition, Quaternion.identity); //Draws the new door trapping the player in the room to prevent them
+            Vector3 doorPosition = transform.parent.Find("Door To Be Locked").gameObject.transform.position;
+            clone=Instantiate(trappedDoor, doorPosition, Quaternion.identity); //Draws the new door trapping the player in the room to prevent them
             clone.transform.parent=transform; //Parents the door to this room
         }
     }
